@@ -30,15 +30,14 @@ namespace MagicCard
 
 		private void timerPreview_Tick(object sender, EventArgs e)
 		{
-			// Each tick paints the panel one grey step darker, from 255 down to 1. At the 50 ms
-			// interval this takes about 12.75 seconds.
+			// Each tick paints the panel one grey step darker, from 255 down to 0. At the 50 ms
+			// interval these 256 steps take about 12.8 seconds.
 			panelDisplay.BackColor = Color.FromArgb(m_PreviewColor, m_PreviewColor, m_PreviewColor);
 			m_PreviewColor--;
 
-			// The fade stops once the value reaches zero, so full black is never painted by the
-			// fade itself. The controls are disabled during the fade, so the fade cannot be
-			// started a second time while it runs.
-			if (m_PreviewColor == 0)
+			// The fade stops once full black has been painted. The controls are disabled during the
+			// fade, so the fade cannot be started a second time while it runs.
+			if (m_PreviewColor < 0)
 			{
 				timerPreview.Enabled = false;
 				SetControlEnable(true);

@@ -138,6 +138,32 @@ namespace MagicCard.Tests
 		}
 
 		[Fact]
+		public void PreviewFadesToBlackThenEnablesControls()
+		{
+			using (FormMain form = Open())
+			{
+				Timer timer = Field<Timer>(form, "timerPreview");
+				Click(form, "toolStripButtonPreview_Click");
+				Assert.True(timer.Enabled);
+				Assert.False(Field<Button>(form, "buttonGenerate").Enabled);
+				Assert.False(Field<Button>(form, "buttonExportImage").Enabled);
+				Assert.False(Field<Button>(form, "buttonExportWeb").Enabled);
+				Assert.False(Field<ToolStripButton>(form, "toolStripButtonPreview").Enabled);
+
+				// No message loop runs here, so only these calls tick the fade.
+				for (int ticks = 0; timer.Enabled && ticks < 300; ticks++)
+				{
+					Click(form, "timerPreview_Tick");
+				}
+
+				Assert.False(timer.Enabled);
+				Assert.Equal(Color.FromArgb(0, 0, 0), Field<Panel>(form, "panelDisplay").BackColor);
+				Assert.True(Field<Button>(form, "buttonGenerate").Enabled);
+				Assert.True(Field<ToolStripButton>(form, "toolStripButtonPreview").Enabled);
+			}
+		}
+
+		[Fact]
 		public void ExportImageNeedsACardThenWritesPng()
 		{
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
