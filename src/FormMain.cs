@@ -125,7 +125,7 @@ namespace MagicCard
 			if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
 			{
 				// The PNG is saved under the ImageName setting, magic_card.png by default.
-				pictureBoxPreview.Image.Save(folderBrowserDialog1.SelectedPath + "\\" + Properties.Settings.Default.ImageName, System.Drawing.Imaging.ImageFormat.Png);
+				pictureBoxPreview.Image.Save(Path.Combine(folderBrowserDialog1.SelectedPath, Properties.Settings.Default.ImageName), System.Drawing.Imaging.ImageFormat.Png);
 
 				// Build index.html
 				Assembly asm = Assembly.GetExecutingAssembly();
@@ -136,7 +136,7 @@ namespace MagicCard
 				stream.Read(data, 0, (int)data.Length);
 				stream.Dispose();
 
-				File.WriteAllBytes(folderBrowserDialog1.SelectedPath + "\\index.html", data);
+				File.WriteAllBytes(Path.Combine(folderBrowserDialog1.SelectedPath, "index.html"), data);
 
 			}
 		}

@@ -190,5 +190,38 @@ namespace MagicCard.Tests
 				File.Delete(path);
 			}
 		}
+
+		[Fact]
+		public void ExportHtmlWritesPageAndPngIntoFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				using (FormMain form = Open())
+				{
+					Click(form, "buttonGenerate_Click");
+					Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = folder;
+					Assert.NotEmpty(ClickAccepting(form, "buttonExportWeb_Click"));
+				}
+				using (Image saved = Image.FromFile(Path.Combine(folder, "magic_card.png")))
+				{
+					Assert.Equal(ImageFormat.Png, saved.RawFormat);
+					Assert.Equal(new Size(640, 480), saved.Size);
+				}
+				using (Stream stream = typeof(FormMain).Assembly.GetManifestResourceStream("MagicCard.index.html"))
+				using (MemoryStream embedded = new MemoryStream())
+				{
+					stream.CopyTo(embedded);
+					byte[] page = File.ReadAllBytes(Path.Combine(folder, "index.html"));
+					Assert.Equal(embedded.ToArray(), page);
+					Assert.Contains("src=\"magic_card.png\"", System.Text.Encoding.UTF8.GetString(page));
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
 	}
 }
