@@ -56,6 +56,15 @@ namespace MagicCard.Tests
 			return Field<PictureBox>(form, "pictureBoxPreview").Image;
 		}
 
+		private static void AssertCardPng(string path)
+		{
+			using (Image saved = Image.FromFile(path))
+			{
+				Assert.Equal(ImageFormat.Png, saved.RawFormat);
+				Assert.Equal(new Size(640, 480), saved.Size);
+			}
+		}
+
 		private static FormMain Open()
 		{
 			FormMain form = new FormMain();
@@ -179,11 +188,7 @@ namespace MagicCard.Tests
 					Click(form, "buttonGenerate_Click");
 					Assert.NotEmpty(ClickAccepting(form, "buttonExportImage_Click"));
 				}
-				using (Image saved = Image.FromFile(path))
-				{
-					Assert.Equal(ImageFormat.Png, saved.RawFormat);
-					Assert.Equal(new Size(640, 480), saved.Size);
-				}
+				AssertCardPng(path);
 			}
 			finally
 			{
@@ -204,11 +209,7 @@ namespace MagicCard.Tests
 					Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = folder;
 					Assert.NotEmpty(ClickAccepting(form, "buttonExportWeb_Click"));
 				}
-				using (Image saved = Image.FromFile(Path.Combine(folder, "magic_card.png")))
-				{
-					Assert.Equal(ImageFormat.Png, saved.RawFormat);
-					Assert.Equal(new Size(640, 480), saved.Size);
-				}
+				AssertCardPng(Path.Combine(folder, "magic_card.png"));
 				using (Stream stream = typeof(FormMain).Assembly.GetManifestResourceStream("MagicCard.index.html"))
 				using (MemoryStream embedded = new MemoryStream())
 				{
