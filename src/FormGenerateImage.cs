@@ -120,6 +120,8 @@ namespace MagicCard
 				g.FillEllipse(bruch, x - S / 2, y - S / 2, S, S);
 			}
 			bruch.Dispose();
+			sf.Dispose();
+			g.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)
