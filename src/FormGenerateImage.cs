@@ -58,6 +58,12 @@ namespace MagicCard
 
 		private void backgroundWorkerGenerateImage_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			// Closed while the worker still drew: the form is gone, so only the bitmap is left to free.
+			if (IsDisposed)
+			{
+				m_Image.Dispose();
+				return;
+			}
 			DialogResult = DialogResult.OK;
 			Close();
 		}
@@ -131,8 +137,10 @@ namespace MagicCard
 				components.Dispose();
 			}
 			base.Dispose(disposing);
-			// The bitmap is freed here, so Image must not be used after the form is disposed.
-			m_Image.Dispose();
+			// The bitmap is freed here, so Image must not be used after the form is disposed. While
+			// the worker still draws on it, RunWorkerCompleted frees it instead.
+			if (!backgroundWorkerGenerateImage.IsBusy)
+				m_Image.Dispose();
 		}
 
 		#region Windows Form Designer generated code

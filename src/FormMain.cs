@@ -175,8 +175,8 @@ namespace MagicCard
 
 				// The image is cloned because form.Dispose frees the original bitmap.
 				pictureBoxPreview.Image = form.Image.Clone() as Bitmap;
-				form.Dispose();
 			}
+			form.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)
