@@ -140,7 +140,9 @@ namespace MagicCard
 			// The bitmap is freed here, so Image must not be used after the form is disposed. While
 			// the worker still draws on it, RunWorkerCompleted frees it instead.
 			if (!backgroundWorkerGenerateImage.IsBusy)
+			{
 				m_Image.Dispose();
+			}
 		}
 
 		#region Windows Form Designer generated code
