@@ -81,7 +81,7 @@ namespace MagicCard
 			int A = -1;
 			int S = -1;
 
-			SolidBrush bruch = new SolidBrush(this.ForeColor);
+			SolidBrush brush = new SolidBrush(this.ForeColor);
 			PointF refLocation = new PointF(m_Image.Width / 2, m_Image.Height / 2);
 
 			Random rnd = new Random();
@@ -90,10 +90,10 @@ namespace MagicCard
 			sf.Alignment = StringAlignment.Center;
 			sf.LineAlignment = StringAlignment.Center;
 
-			bruch.Color = Color.FromArgb(150, Color.White);			
+			brush.Color = Color.FromArgb(150, Color.White);			
 			// Faint white back text is drawn first, so the stars and front text painted after it
 			// sit on top.
-			g.DrawString(m_BackText, Font, bruch, refLocation, sf);
+			g.DrawString(m_BackText, Font, brush, refLocation, sf);
 
 			// At 640 by 480 this loop draws 307200 * 0.01 = 3072 light stars.
 			for (int i = 0; i < len * BACK_STAR_AREA; i++)
@@ -105,14 +105,14 @@ namespace MagicCard
 				A = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
 				S = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
 
-				bruch.Color = Color.FromArgb(A, Color.LightYellow);
-				g.FillEllipse(bruch, x - S / 2, y - S / 2, S, S);
+				brush.Color = Color.FromArgb(A, Color.LightYellow);
+				g.FillEllipse(brush, x - S / 2, y - S / 2, S, S);
 			}
 
 			// The front text is drawn after the light stars, so it covers any of them that land on
 			// its strokes.
-			bruch.Color = Color.FromArgb(180, Color.Black);
-			g.DrawString(m_FrontText, Font, bruch, refLocation, sf);
+			brush.Color = Color.FromArgb(180, Color.Black);
+			g.DrawString(m_FrontText, Font, brush, refLocation, sf);
 
 			// At 640 by 480 this loop draws 153600 black dots, enough to cover much of the canvas.
 			for (int i = 0; i < len * FRONT_STAR_AREA; i++)
@@ -122,10 +122,10 @@ namespace MagicCard
 				A = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
 				S = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
 
-				bruch.Color = Color.FromArgb(A, Color.Black);
-				g.FillEllipse(bruch, x - S / 2, y - S / 2, S, S);
+				brush.Color = Color.FromArgb(A, Color.Black);
+				g.FillEllipse(brush, x - S / 2, y - S / 2, S, S);
 			}
-			bruch.Dispose();
+			brush.Dispose();
 			sf.Dispose();
 			g.Dispose();
 		}
