@@ -78,8 +78,8 @@ namespace MagicCard
 			int len = m_Image.Width * m_Image.Height;
 			float x = -1;
 			float y = -1;
-			int A = -1;
-			int S = -1;
+			int alpha = -1;
+			int size = -1;
 
 			SolidBrush brush = new SolidBrush(this.ForeColor);
 			PointF refLocation = new PointF(m_Image.Width / 2, m_Image.Height / 2);
@@ -102,11 +102,11 @@ namespace MagicCard
 				y = rnd.Next(m_Image.Height);
 				// Random.Next excludes its upper bound, so with equal minimum and maximum it
 				// always returns the minimum: alpha 255 and size 2.
-				A = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
-				S = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
+				alpha = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
+				size = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
 
-				brush.Color = Color.FromArgb(A, Color.LightYellow);
-				g.FillEllipse(brush, x - S / 2, y - S / 2, S, S);
+				brush.Color = Color.FromArgb(alpha, Color.LightYellow);
+				g.FillEllipse(brush, x - size / 2, y - size / 2, size, size);
 			}
 
 			// The front text is drawn after the light stars, so it covers any of them that land on
@@ -119,11 +119,11 @@ namespace MagicCard
 			{
 				x = rnd.Next(m_Image.Width);
 				y = rnd.Next(m_Image.Height);
-				A = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
-				S = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
+				alpha = rnd.Next(MIN_STAR_ALPHA, MAX_STAR_ALPHA);
+				size = rnd.Next(MIN_STAR_SIZE, MAX_STAR_SIZE);
 
-				brush.Color = Color.FromArgb(A, Color.Black);
-				g.FillEllipse(brush, x - S / 2, y - S / 2, S, S);
+				brush.Color = Color.FromArgb(alpha, Color.Black);
+				g.FillEllipse(brush, x - size / 2, y - size / 2, size, size);
 			}
 			brush.Dispose();
 			sf.Dispose();
