@@ -133,7 +133,7 @@ namespace MagicCard
 				// the project's default namespace plus the file name.
 				Stream stream = asm.GetManifestResourceStream("MagicCard.index.html");
 				byte[] data = new byte[stream.Length];
-				stream.Read(data, 0, (int)data.Length);
+				stream.Read(data, 0, data.Length);
 				stream.Dispose();
 
 				File.WriteAllBytes(Path.Combine(folderBrowserDialog1.SelectedPath, "index.html"), data);
